@@ -1,0 +1,28 @@
+using ObteDor.LanveVel.Contracts.Utility;
+
+namespace ObteDor.LanveVel.Contracts.Chain
+{
+    public class Signature : ByteArray<SignatureDef>
+    {
+        public Signature(byte[] byteArray) : base(byteArray)
+        {
+        }
+
+        public static Signature ParseBase58(string base58String)
+        {
+            return new Signature(Base58.Decode(base58String));
+        }
+
+        /// <summary>
+        /// A new blank signature of 64 bytes on each access. The literal must stay equal to
+        /// SignatureDef.DefLength.
+        /// </summary>
+        public static Signature Empty => new Signature(new byte[64]);
+    }
+
+    public class SignatureDef : ByteArrayDef
+    {
+        public const int DefLength = 64;
+        public override int Length => DefLength;
+    }
+}
