@@ -22,47 +22,50 @@ namespace ObteDor.LanveVel.Contracts.Serialization
         }
 
         // BytesArray serialization
-        public void SerializeString(string str)
+        public SerializationStream SerializeString(string str)
         {
             if (str == null)
             {
-                SerializeBytes(null);
-                return;
+                return SerializeBytes(null);
             }
 
-            SerializeBytes(encoding.GetBytes(str));
+            return SerializeBytes(encoding.GetBytes(str));
         }
 
-        public void SerializeBytes(byte[] variableBytes)
+        public SerializationStream SerializeBytes(byte[] variableBytes)
         {
             if (variableBytes == null)
             {
                 bytes.AddRange(BitConverter.GetBytes(-1));
-                return;
+                return this;
             }
 
             bytes.AddRange(BitConverter.GetBytes(variableBytes.Length));
             bytes.AddRange(variableBytes);
+            return this;
         }
 
-        public void SerializeObjectArray<T>(T[] array) where T : ISerializable
+        public SerializationStream SerializeObjectArray<T>(T[] array) where T : ISerializable
         {
             SerializeBytesArray(array.Select(a => a.Serialize()).ToArray());
+            return this;
         }
 
-        public void SerializeStringSerializableDictionary<T>(IDictionary<string, T> array)
+        public SerializationStream SerializeStringSerializableDictionary<T>(IDictionary<string, T> array)
             where T : ISerializable
         {
             SerializeStringByteArrayDictionary((array ?? new Dictionary<string, T>()).ToDictionary(a => a.Key, a => a.Value.Serialize()));
+            return this;
         }
 
-        public void SerializeCharSerializableDictionary<T>(IEnumerable<KeyValuePair<char, T>> array)
+        public SerializationStream SerializeCharSerializableDictionary<T>(IEnumerable<KeyValuePair<char, T>> array)
             where T : ISerializable
         {
             SerializeStringByteArrayDictionary((array ?? new Dictionary<char, T>()).ToDictionary(a => a.Key.ToString(), a => a.Value.Serialize()));
+            return this;
         }
 
-        public void SerializeStringByteArrayDictionary(IDictionary<string, byte[]> array)
+        public SerializationStream SerializeStringByteArrayDictionary(IDictionary<string, byte[]> array)
         {
             array = array ?? new Dictionary<string, byte[]>();
             var outputs = array.ToArray();
@@ -72,9 +75,10 @@ namespace ObteDor.LanveVel.Contracts.Serialization
                 SerializeString(item.Key);
                 SerializeBytes(item.Value);
             }
+            return this;
         }
 
-        public void SerializeBytesArray(byte[][] array)
+        public SerializationStream SerializeBytesArray(byte[][] array)
         {
             array = array ?? new byte[0][];
             bytes.AddRange(BitConverter.GetBytes(array.Length));
@@ -82,9 +86,10 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             {
                 SerializeBytes(array[i]);
             }
+            return this;
         }
 
-        public void SerializeStringArray(string[] strs)
+        public SerializationStream SerializeStringArray(string[] strs)
         {
             strs = strs ?? new string[0];
             bytes.AddRange(BitConverter.GetBytes(strs.Length));
@@ -92,82 +97,97 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             {
                 SerializeBytes(encoding.GetBytes(strs[i]));
             }
+            return this;
         }
 
-        public void SerializeUInt256Array(UInt256[] array)
+        public SerializationStream SerializeUInt256Array(UInt256[] array)
         {
             array = array ?? new UInt256[0];
             var bytes = array.Select(a => (byte[]) a).ToArray();
             SerializeBytesArray(bytes);
+            return this;
         }
 
-        public void SerializeNullableUInt256(UInt256 uint256)
+        public SerializationStream SerializeNullableUInt256(UInt256 uint256)
         {
             SerializeBoolean(uint256 != null);
             if (uint256 != null)
             {
                 SerializeUInt256(uint256);
             }
+            return this;
         }
 
-        public void SerializeUInt256(UInt256 uint256)
+        public SerializationStream SerializeUInt256(UInt256 uint256)
         {
             bytes.AddRange((byte[]) uint256);
+            return this;
         }
 
-        public void SerializeBoolean(bool value)
+        public SerializationStream SerializeBoolean(bool value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeByte(byte value)
+        public SerializationStream SerializeByte(byte value)
         {
             this.bytes.AddRange(new[] {value});
+            return this;
         }
 
-        public void SerializeChar(char value)
+        public SerializationStream SerializeChar(char value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeInt16(short value)
+        public SerializationStream SerializeInt16(short value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeInt32(int value)
+        public SerializationStream SerializeInt32(int value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeInt64(long value)
+        public SerializationStream SerializeInt64(long value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeUInt16(ushort value)
+        public SerializationStream SerializeUInt16(ushort value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeUInt32(uint value)
+        public SerializationStream SerializeUInt32(uint value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeUInt64(ulong value)
+        public SerializationStream SerializeUInt64(ulong value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeSingle(float value)
+        public SerializationStream SerializeSingle(float value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
-        public void SerializeDouble(double value)
+        public SerializationStream SerializeDouble(double value)
         {
             bytes.AddRange(BitConverter.GetBytes(value));
+            return this;
         }
 
         public byte[] ToArray()

@@ -13,7 +13,7 @@ namespace ObteDor.LanveVel.Contracts.Trie
         UInt256 EmptyRoot { get; }
     }
 
-    public interface ITrieNodeDatabase<TValue> : ICacheDatabase<PatriciaTrieNode<TValue>>, ITrieNodeDatabase where TValue : ISerializable, IHashObject
+    public interface ITrieNodeDatabase<TValue> : ICacheDatabase<PatriciaTrieNode<TValue>>, ITrieNodeDatabase
     {
         /// <summary>
         /// Takes only a root node, not separate nodes.

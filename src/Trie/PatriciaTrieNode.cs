@@ -317,8 +317,9 @@ namespace ObteDor.LanveVel.Contracts.Trie
         protected IEnumerable<PatriciaTrieNode<TValue>> QueryChildren(string query, int position)
         {
             if (query == null) throw new ArgumentNullException(nameof(query));
-            // A '?' at this position matches the child under any first character.
-            if (query[position] == '?') return GetChildren();
+            // A '?' at this position matches the child under any first character, and the rest of
+            // that child's key segment is compared with wildcard rules as below.
+            if (query[position] == '?') return GetChildren().Where(child => child.Key.WildcardStartsWith(new StringPartition(query, position, child.Key.Length)));
 
             var child = GetChild(query[position]);
             if (child != null)
