@@ -16,7 +16,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         public event PropertyChangedEventHandler PropertyChanged;
 
         [JsonConverter(typeof(UInt256Converter))]
-        public UInt256 Hash => hash ?? (hash = new Hash(HashContent));
+        public UInt256 Hash => hash ?? (hash = RestorationHash);
 
         /// <summary>
         /// Worked out afresh on every read, so it differs from Hash when the kept hash is stale.

@@ -99,7 +99,7 @@ namespace ObteDor.LanveVel.Contracts.Trie
         {
             unchecked
             {
-                return ((origin?.GetHashCode() ?? 0) * 397 ^ startIndex) * 397 ^ Length;
+                return (origin.GetHashCode() * 397 ^ startIndex) * 397 ^ Length;
             }
         }
     }
