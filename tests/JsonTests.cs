@@ -74,10 +74,11 @@ namespace ObteDor.LanveVel.Contracts.Tests
         }
 
         [Fact]
-        public void UnknownActionTypeNameThrows()
+        public void ActionsReadNullAndRejectUnknownTypeNames()
         {
             var json = JsonConvert.SerializeObject(Samples.SchemaTx).Replace("\"CreateSchemaAction\"", "\"RenameSchemaAction\"");
 
+            Assert.Null(JsonConvert.DeserializeObject<SchemaTx>("{\"Actions\":null}").Actions);
             Assert.Throws<ArgumentException>(() => JsonConvert.DeserializeObject<SchemaTx>(json));
         }
 

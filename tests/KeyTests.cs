@@ -39,6 +39,7 @@ namespace ObteDor.LanveVel.Contracts.Tests
 
             Assert.Equal(value, UInt256.Parse(text));
             Assert.NotEqual(value, UInt256.Zero);
+            Assert.True(UInt256.Zero.CompareTo(value) < 0 && value.CompareTo(UInt256.Zero) > 0);
             Assert.Equal(text.Substring(0, 8), value.ToString());
             Assert.Equal(Convert.ToBase64String(value), value.ToBase64());
             Assert.Equal("2NEpo7TZRRrLZSi2U", UInt256.Parse("2NEpo7TZRRrLZSi2U").ToBase58());

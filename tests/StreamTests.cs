@@ -65,5 +65,15 @@ namespace ObteDor.LanveVel.Contracts.Tests
             Assert.Throws<DeserializationException>(() => new DeserializationStream(array.Take(8).ToArray()).DeserializeBytesArray());
             Assert.Throws<DeserializationException>(() => new DeserializationStream(array.Take(8).ToArray()).DeserializeStringArray());
         }
+
+        [Fact]
+        public void NegativeArrayLengthReadsAsNull()
+        {
+            var stream = new DeserializationStream(new SerializationStream().SerializeInt32(-1).SerializeInt32(-1).SerializeInt32(-1).ToArray());
+
+            Assert.Null(stream.DeserializeStringArray());
+            Assert.Null(stream.DeserializeObjectArray(ScriptToken.Deserialize));
+            Assert.Null(stream.DeserializeUInt256Array());
+        }
     }
 }

@@ -63,6 +63,15 @@ namespace ObteDor.LanveVel.Contracts.Tests
         }
 
         [Fact]
+        public void RemovingGivesTheTrieBuiltWithoutTheKey()
+        {
+            var root = PatriciaTrieNode<string>.CreateTrie(new Dictionary<string, string> { [""] = "0", ["abc"] = "1", ["abx"] = "2" });
+
+            Assert.Equal(PatriciaTrieNode<string>.OneTimeGetRoot(new Dictionary<string, string> { ["abc"] = "1", ["abx"] = "2" }), root.Remove("").Hash);
+            Assert.Equal(PatriciaTrieNode<string>.OneTimeGetRoot(new Dictionary<string, string> { [""] = "0", ["abx"] = "2" }), root.Remove("abc").Hash);
+        }
+
+        [Fact]
         public void KeysWithoutValueAreNotFound()
         {
             var root = PatriciaTrieNode<string>.CreateTrie(Fruits);

@@ -36,7 +36,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         {
         }
 
-        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]:({string.Join(",", actions?.Select(a => a.ToString()))})";
+        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]:({string.Join(",", actions?.Select(a => a.ToString()) ?? new string[0])})";
 
         public static byte[] Serialize(DataTx tran, bool withoutUnlockScripts = false)
         {

@@ -46,7 +46,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         {
         }
 
-        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]:({string.Join(",", LockTargets?.Select(a => a.ToString()))})";
+        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]:({string.Join(",", LockTargets?.Select(a => a.ToString()) ?? new string[0])})";
 
         public static byte[] Serialize(LockTx tran, bool withoutUnlockScripts = false)
         {

@@ -26,7 +26,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             set => this.SetPropertyField(ref actions, value);
         }
 
-        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]({string.Join(",", actions?.Select(a => a.ToString()))})";
+        protected override string DebuggerDisplay => $"[{Hash.ToShort()}]({string.Join(",", actions?.Select(a => a.ToString()) ?? new string[0])})";
 
         public SchemaTx(Address initiator, Signature signature, UInt256 witnessBlock, params SchemaAction[] actions)
             : base(initiator, signature, witnessBlock)

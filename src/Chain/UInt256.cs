@@ -94,11 +94,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
 
         public int CompareTo(UInt256 other)
         {
-            if (!this.data.SequenceEqual(other.data))
-            {
-                return 1;
-            }
-            return 0;
+            return this.data.AsSpan().SequenceCompareTo(other.data);
         }
 
         /// <summary>

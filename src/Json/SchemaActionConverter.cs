@@ -27,7 +27,8 @@ namespace ObteDor.LanveVel.Contracts.Json
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // There is no null-token check, so JArray.Load throws unless the token is an array.
+            // A null token reads as a null array; any other token that is not an array throws.
+            if (reader.TokenType == JsonToken.Null) return null;
             var discriminator = "Type";
             return JArray.Load(reader).Select<JToken, SchemaAction>(item =>
             {

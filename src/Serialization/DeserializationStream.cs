@@ -93,7 +93,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
                 throw new ArgumentNullException(nameof(creator), "cannot be null");
             }
 
-            return DeserializeBytesArray().Select(a => creator(a)).ToArray();
+            return DeserializeBytesArray()?.Select(a => creator(a)).ToArray();
         }
 
         public IDictionary<string, T> DeserializeStringSerializableDictionary<T>(Func<byte[], T> convert)
@@ -145,6 +145,11 @@ namespace ObteDor.LanveVel.Contracts.Serialization
         {
             var arrayLength = BitConverter.ToInt32(bytes, pos);
             pos += 4;
+            if (arrayLength < 0)
+            {
+                return null;
+            }
+
             if (arrayLength > 0)
             {
                 EnsureAvailable(arrayLength, 4);
@@ -162,7 +167,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
 
         public UInt256[] DeserializeUInt256Array()
         {
-            return DeserializeBytesArray().Select(a => new UInt256(a)).ToArray();
+            return DeserializeBytesArray()?.Select(a => new UInt256(a)).ToArray();
         }
 
         public byte DeserializeByte()

@@ -95,7 +95,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             bytes.AddRange(BitConverter.GetBytes(strs.Length));
             for (var i = 0; i < strs.Length; i++)
             {
-                SerializeBytes(encoding.GetBytes(strs[i]));
+                SerializeString(strs[i]);
             }
             return this;
         }

@@ -264,7 +264,8 @@ namespace ObteDor.LanveVel.Contracts.Trie
                     return null;
                 }
 
-                return parent.Remove(node);
+                // At the root there is no parent, so the root itself drops its value.
+                return parent == null ? CreateNode(this, Key, default(TValue), false) : parent.Remove(node);
             }
             else
             {
@@ -277,8 +278,8 @@ namespace ObteDor.LanveVel.Contracts.Trie
                 // A returned node with this node's key is already the rebuilt version of this
                 // node, because the removal happened one level down, so it is returned as is.
                 // Otherwise it is the rebuilt child and is relinked under the character at this
-                // position.
-                return child.Key == Key ? child : CreateNode(this, Key, Value, ValueExist, a => a[key[position]] = child);
+                // position, merged into its only child if it was left with no value.
+                return child.Key == Key ? child : !child.ValueExist && child.Children.Count == 1 ? RemoveOnlyChild(child, key[position], this) : CreateNode(this, Key, Value, ValueExist, a => a[key[position]] = child);
             }
         }
         protected IEnumerable<PatriciaTrieNode<TValue>> GetChildrenNodes()
