@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using IBinary = ObteDor.LanveVel.Contracts.Serialization.ISerializable;
-using DSerialization = ObteDor.LanveVel.Contracts.Serialization.DeserializationStream;
-using SSerialization = ObteDor.LanveVel.Contracts.Serialization.SerializationStream;
+using ObteDor.LanveVel.Contracts.Serialization;
 using ObteDor.LanveVel.Contracts.SmartContracts;
 
 namespace ObteDor.LanveVel.Contracts.Chain
@@ -24,7 +22,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         /// With withoutAccessory, Txs is left out. Hash content uses this so appending history does
         /// not change the hash.
         /// </summary>
-        protected static void SerializeHistoryTrackableBase(SSerialization stream, HistoryTrackableBase ht, bool withoutAccessory = false)
+        protected static void SerializeHistoryTrackableBase(SerializationStream stream, HistoryTrackableBase ht, bool withoutAccessory = false)
         {
             SerializeUnlockableHashBase(stream, ht);
 
@@ -35,7 +33,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         /// <summary>
         /// Always reads a txs array. It only parses bytes written with withoutAccessory false.
         /// </summary>
-        protected static (LockPermissionEnum, LockScripts, List<UInt256>) DeserializeHistoryTrackableBase(DSerialization stream)
+        protected static (LockPermissionEnum, LockScripts, List<UInt256>) DeserializeHistoryTrackableBase(DeserializationStream stream)
         {
             var (lockPermission, lockScripts) = DeserializeUnlockableHashBase(stream);
             var txs = stream.DeserializeBytesArray().Select(a => new UInt256(a)).ToList();

@@ -1,14 +1,12 @@
 using System.Diagnostics;
-using IBinary = ObteDor.LanveVel.Contracts.Serialization.ISerializable;
-using DSerialization = ObteDor.LanveVel.Contracts.Serialization.DeserializationStream;
-using SSerialization = ObteDor.LanveVel.Contracts.Serialization.SerializationStream;
+using ObteDor.LanveVel.Contracts.Serialization;
 using System.Collections.Generic;
 using ObteDor.LanveVel.Contracts.SmartContracts;
 
 namespace ObteDor.LanveVel.Contracts.Chain
 {
     [DebuggerDisplay("{DebuggerDisplay, nq}")]
-    public class TableColumnDefinition : HistoryTrackableBase, IBinary
+    public class TableColumnDefinition : HistoryTrackableBase, ISerializable
     {
         public string Name { get; }
 
@@ -39,7 +37,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         /// </summary>
         public static byte[] Serialize(TableColumnDefinition table, bool withoutAccessory = false)
         {
-            var stream = new SSerialization();
+            var stream = new SerializationStream();
             stream.SerializeString(table.Name);
             // Stored as one byte, so SchemaColumnType values must stay within 0..255. Deserialize
             // casts the byte back without checking that it is defined.
@@ -52,7 +50,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
 
         public static TableColumnDefinition Deserialize(byte[] bytes)
         {
-            var stream = new DSerialization(bytes);
+            var stream = new DeserializationStream(bytes);
             var name = stream.DeserializeString();
             var type = (SchemaColumnType)stream.DeserializeByte();
             var index = stream.DeserializeInt32();
