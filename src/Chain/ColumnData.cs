@@ -10,11 +10,11 @@ namespace ObteDor.LanveVel.Contracts.Chain
         public string Name { get; set; }
         public string Data { get; set; }
 
-        public static byte[] Serialize(ColumnData block)
+        public static byte[] Serialize(ColumnData column)
         {
             SerializationStream builder = new SerializationStream();
-            builder.SerializeString(block.Name);
-            builder.SerializeString(block.Data);
+            builder.SerializeString(column.Name);
+            builder.SerializeString(column.Data);
             return builder.ToArray();
         }
 

@@ -37,9 +37,9 @@ namespace ObteDor.LanveVel.Contracts.Chain
         {
             // Reads only the name and key; the type byte was already consumed by
             // DataAction.Deserialize.
-            var updateTable = stream.DeserializeString();
+            var schemaName = stream.DeserializeString();
             var keyValue = stream.DeserializeString();
-            var block = new DeleteDataAction() { SchemaName = updateTable, PrimaryKeyValue = keyValue };
+            var block = new DeleteDataAction() { SchemaName = schemaName, PrimaryKeyValue = keyValue };
             return block;
         }
     }

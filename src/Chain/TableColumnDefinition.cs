@@ -35,16 +35,16 @@ namespace ObteDor.LanveVel.Contracts.Chain
         /// Order is name, type, index, then the base fields. Bytes written with withoutAccessory
         /// true lack Txs and cannot be read back by Deserialize.
         /// </summary>
-        public static byte[] Serialize(TableColumnDefinition table, bool withoutAccessory = false)
+        public static byte[] Serialize(TableColumnDefinition column, bool withoutAccessory = false)
         {
             var stream = new SerializationStream();
-            stream.SerializeString(table.Name);
+            stream.SerializeString(column.Name);
             // Stored as one byte, so SchemaColumnType values must stay within 0..255. Deserialize
             // casts the byte back without checking that it is defined.
-            stream.SerializeByte((byte)table.Type);
-            stream.SerializeInt32(table.Index);
+            stream.SerializeByte((byte)column.Type);
+            stream.SerializeInt32(column.Index);
 
-            SerializeHistoryTrackableBase(stream, table, withoutAccessory);
+            SerializeHistoryTrackableBase(stream, column, withoutAccessory);
             return stream.ToArray();
         }
 

@@ -10,8 +10,8 @@ namespace ObteDor.LanveVel.Contracts.Chain
     /// </summary>
     public class TableDefinition : ReadOnlyCollection<TableColumnDefinition>, ISerializable
     {
-        public TableDefinition(System.Collections.Generic.IList<TableColumnDefinition> column, int primaryKeyIndex, int maxIndex)
-            : base(column)
+        public TableDefinition(System.Collections.Generic.IList<TableColumnDefinition> columns, int primaryKeyIndex, int maxIndex)
+            : base(columns)
         {
             PrimaryKeyIndex = primaryKeyIndex;
             // Throws unless exactly one column carries PrimaryKeyIndex, so a definition can never
@@ -66,21 +66,21 @@ namespace ObteDor.LanveVel.Contracts.Chain
         {
             var columnDefinitions = this.ToList();
             // ToDictionary throws on duplicate names among the columns being modified.
-            foreach (var kvp in addOrModifyColumns.Where(@_ => columnDefinitions.Any(c => c.Name == @_.Name)).ToDictionary(a => a.Name))
+            foreach (var kvp in addOrModifyColumns.Where(a => columnDefinitions.Any(c => c.Name == a.Name)).ToDictionary(a => a.Name))
             {
                 var index = columnDefinitions.FindIndex(a => a.Name == kvp.Key);
                 // A modified column keeps its old Index but loses its other settings, which reset
                 // to null and None.
                 columnDefinitions[index] = new TableColumnDefinition(kvp.Value.Name, kvp.Value.Type, columnDefinitions[index].Index,null,null,LockPermissionEnum.None);
             }
-            var addColumns = addOrModifyColumns.Where(@_ => this.All(c => c.Name != @_.Name)).ToArray();
+            var addColumns = addOrModifyColumns.Where(a => this.All(c => c.Name != a.Name)).ToArray();
             var maxIndex = this.MaxIndex;
-            foreach (var kvp in addColumns)
+            foreach (var column in addColumns)
             {
                 // New columns get indexes above MaxIndex, e.g. MaxIndex 4 with two new columns
                 // gives 5 and 6 and a new MaxIndex of 6.
                 maxIndex++;
-                columnDefinitions.Add(new TableColumnDefinition(kvp.Name, kvp.Type, maxIndex, null, null, LockPermissionEnum.None));
+                columnDefinitions.Add(new TableColumnDefinition(column.Name, column.Type, maxIndex, null, null, LockPermissionEnum.None));
             }
 
             return new TableDefinition(columnDefinitions, this.PrimaryKeyIndex, maxIndex);

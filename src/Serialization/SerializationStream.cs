@@ -51,24 +51,24 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             return this;
         }
 
-        public SerializationStream SerializeStringSerializableDictionary<T>(IDictionary<string, T> array)
+        public SerializationStream SerializeStringSerializableDictionary<T>(IDictionary<string, T> dictionary)
             where T : ISerializable
         {
-            SerializeStringByteArrayDictionary((array ?? new Dictionary<string, T>()).ToDictionary(a => a.Key, a => a.Value.Serialize()));
+            SerializeStringByteArrayDictionary((dictionary ?? new Dictionary<string, T>()).ToDictionary(a => a.Key, a => a.Value.Serialize()));
             return this;
         }
 
-        public SerializationStream SerializeCharSerializableDictionary<T>(IEnumerable<KeyValuePair<char, T>> array)
+        public SerializationStream SerializeCharSerializableDictionary<T>(IEnumerable<KeyValuePair<char, T>> dictionary)
             where T : ISerializable
         {
-            SerializeStringByteArrayDictionary((array ?? new Dictionary<char, T>()).ToDictionary(a => a.Key.ToString(), a => a.Value.Serialize()));
+            SerializeStringByteArrayDictionary((dictionary ?? new Dictionary<char, T>()).ToDictionary(a => a.Key.ToString(), a => a.Value.Serialize()));
             return this;
         }
 
-        public SerializationStream SerializeStringByteArrayDictionary(IDictionary<string, byte[]> array)
+        public SerializationStream SerializeStringByteArrayDictionary(IDictionary<string, byte[]> dictionary)
         {
-            array = array ?? new Dictionary<string, byte[]>();
-            var outputs = array.ToArray();
+            dictionary = dictionary ?? new Dictionary<string, byte[]>();
+            var outputs = dictionary.ToArray();
             SerializeInt32(outputs.Length);
             foreach (var item in outputs)
             {

@@ -162,9 +162,9 @@ namespace ObteDor.LanveVel.Contracts.Trie
             {
                 // A key that is not found returns null and is skipped, leaving the current root
                 // unchanged.
-                var temp = result.Remove(key, 0);
-                if (temp != null)
-                    result = temp;
+                var newRoot = result.Remove(key, 0);
+                if (newRoot != null)
+                    result = newRoot;
             }
             return result;
         }
@@ -192,7 +192,7 @@ namespace ObteDor.LanveVel.Contracts.Trie
         {
             var reader = new DeserializationStream(bytes);
             var children = reader.DeserializeCharSerializableDictionary(a => new UInt256(a)).ToDictionary(a=>a.Key, a=>a.Value);
-            var keyStr = StringPartition.Deserialize(reader.DeserializeBytes());
+            var key = StringPartition.Deserialize(reader.DeserializeBytes());
 
             var valueType = (ValueSerializeMethod)reader.DeserializeByte();
             TValue value = default(TValue);
@@ -218,7 +218,7 @@ namespace ObteDor.LanveVel.Contracts.Trie
 
             // ValueExist follows the stored method byte, so a null string value comes back as
             // default(TValue) yet still counts as present.
-            return new PatriciaTrieNode<TValue>(db, keyStr, value, valueType != ValueSerializeMethod.None, children);
+            return new PatriciaTrieNode<TValue>(db, key, value, valueType != ValueSerializeMethod.None, children);
         }
         internal virtual PatriciaTrieNode<TValue> Add(StringPartition keyRest, TValue value)
         {
@@ -408,8 +408,8 @@ namespace ObteDor.LanveVel.Contracts.Trie
             // of "abcd" and the removed node's key has length 2, so the new key starts at 1 with
             // length 3 and covers "bcd". This relies on the removed node's characters sitting just
             // before the grandson's in that string.
-            var chartemp = new StringPartition(grandson.Key.origin, grandson.Key.startIndex - child.KeyLength, grandson.KeyLength + child.KeyLength);
-            var newchild = CreateNode(grandson, chartemp, grandson.Value, grandson.ValueExist);
+            var mergedKey = new StringPartition(grandson.Key.origin, grandson.Key.startIndex - child.KeyLength, grandson.KeyLength + child.KeyLength);
+            var newchild = CreateNode(grandson, mergedKey, grandson.Value, grandson.ValueExist);
             return CreateNode(parent, parent.Key, parent.Value, parent.ValueExist, a => a[key] = newchild);
         }
         private static PatriciaTrieNode<TValue> RemoveChildDirectly(char key, PatriciaTrieNode<TValue> parent)
