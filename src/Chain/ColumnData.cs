@@ -23,8 +23,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             DeserializationStream stream = new DeserializationStream(bytes);
             var name = stream.DeserializeString();
             var data = stream.DeserializeString();
-            var block = new ColumnData() { Name = name, Data = data };
-            return block;
+            return new ColumnData() { Name = name, Data = data };
         }
 
         public override string ToString()

@@ -38,8 +38,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var name = stream.DeserializeString();
             // Column blobs are read in the order they were written.
             var cols = stream.DeserializeBytesArray().Select(a => SchemaColumnDefinition.Deserialize(a)).ToArray();
-            var block = new CreateSchemaAction() { Name = name, Columns = cols };
-            return block;
+            return new CreateSchemaAction() { Name = name, Columns = cols };
         }
     }
 }

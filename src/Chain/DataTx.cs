@@ -67,8 +67,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var actions = stream.DeserializeBytesArray().Select(a => DataAction.Deserialize(a)).ToArray();
             // Unlock scripts are applied after construction because the constructor does not take
             // them.
-            var block = new DataTx(core.initiator, core.signature, core.witnessBlock, actions) { UnlockScripts = core.unlockScripts };
-            return block;
+            return new DataTx(core.initiator, core.signature, core.witnessBlock, actions) { UnlockScripts = core.unlockScripts };
         }
     }
 }

@@ -39,8 +39,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             // DataAction.Deserialize.
             var schemaName = stream.DeserializeString();
             var keyValue = stream.DeserializeString();
-            var block = new DeleteDataAction() { SchemaName = schemaName, PrimaryKeyValue = keyValue };
-            return block;
+            return new DeleteDataAction() { SchemaName = schemaName, PrimaryKeyValue = keyValue };
         }
     }
 }

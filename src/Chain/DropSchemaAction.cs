@@ -33,8 +33,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             // The type byte was already read by SchemaAction.Deserialize, so only the name
             // remains.
             var name = stream.DeserializeString();
-            var block = new DropSchemaAction() { Name = name };
-            return block;
+            return new DropSchemaAction() { Name = name };
         }
     }
 }

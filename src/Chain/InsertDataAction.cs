@@ -38,8 +38,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var name = stream.DeserializeString();
             // Column blobs are restored in written order.
             var cols = stream.DeserializeBytesArray().Select(a => ColumnData.Deserialize(a)).ToArray();
-            var block = new InsertDataAction() { SchemaName = name, Columns = cols };
-            return block;
+            return new InsertDataAction() { SchemaName = name, Columns = cols };
         }
     }
 }

@@ -48,7 +48,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var primaryKey = stream.DeserializeString();
             var columnName = stream.DeserializeString();
 
-            var block = new LockTarget()
+            return new LockTarget()
             {
                 TargetType = targetType,
                 PublicPermission = publicPermission,
@@ -56,7 +56,6 @@ namespace ObteDor.LanveVel.Contracts.Chain
                 PrimaryKey = primaryKey,
                 ColumnName = columnName
             };
-            return block;
         }
 
         public string ToJson()

@@ -82,8 +82,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var scripts = stream.DeserializeBytesArray().Select(a => ScriptToken.Deserialize(a)).ToArray();
             // Unlock scripts are set after construction because the constructor does not take
             // them.
-            var block = new LockTx(core.initiator, core.signature, core.witnessBlock, targets, new LockScripts(scripts)) { UnlockScripts = core.unlockScripts };
-            return block;
+            return new LockTx(core.initiator, core.signature, core.witnessBlock, targets, new LockScripts(scripts)) { UnlockScripts = core.unlockScripts };
         }
     }
 }

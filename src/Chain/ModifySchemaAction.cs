@@ -42,8 +42,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             // Read before the column blobs to match the order Serialize writes.
             var dropcols = stream.DeserializeStringArray();
             var addOrModifyCols = stream.DeserializeBytesArray().Select(a => SchemaColumnDefinition.Deserialize(a)).ToArray();
-            var block = new ModifySchemaAction() { Name = name, AddOrModifyColumns = addOrModifyCols, DropColumns = dropcols };
-            return block;
+            return new ModifySchemaAction() { Name = name, AddOrModifyColumns = addOrModifyCols, DropColumns = dropcols };
         }
     }
 }

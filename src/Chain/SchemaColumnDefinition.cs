@@ -31,8 +31,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
             var name = stream.DeserializeString();
             // Reads in the same order Serialize writes: flag, name, type.
             var type = (SchemaColumnType)stream.DeserializeByte();
-            var block = new SchemaColumnDefinition() { PrimaryKey = primary, Name = name, Type = type };
-            return block;
+            return new SchemaColumnDefinition() { PrimaryKey = primary, Name = name, Type = type };
         }
 
         public override string ToString()

@@ -57,7 +57,7 @@ namespace ObteDor.LanveVel.Contracts.Chain
         /// </summary>
         public override UInt256 GetLockHash()
         {
-            return (UInt256)new Hash(Serialize(this, true));
+            return new Hash(Serialize(this, true));
         }
 
         public override byte[] Serialize()

@@ -34,8 +34,7 @@ namespace ObteDor.LanveVel.Contracts.Json
             {
                 // Each element must parse as a member of T, and an unknown name makes Enum.Parse
                 // throw.
-                var tmp = Convert.ToInt64((T)Enum.Parse(typeof(T), item.Value<string>()));
-                res |= tmp;
+                res |= Convert.ToInt64((T)Enum.Parse(typeof(T), item.Value<string>()));
             }
 
             return (T)Enum.ToObject(typeof(T), res);

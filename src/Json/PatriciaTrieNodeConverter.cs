@@ -27,10 +27,7 @@ namespace ObteDor.LanveVel.Contracts.Json
             // later parameter, up to three of them.
             var deserializeMethod = typeof(PatriciaTrieNode<T>).GetMethod("Deserialize", BindingFlags.Public | BindingFlags.Static);
             var deserializeParams = new byte[][] { bytes, null, null, null }.Take(deserializeMethod.GetParameters().Length).ToArray();
-            // The result is cast to PatriciaTrieNode<T>, so Deserialize must return that node
-            // type.
-            var res = ((PatriciaTrieNode<T>)deserializeMethod.Invoke(null, deserializeParams));
-            return res;
+            return deserializeMethod.Invoke(null, deserializeParams);
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -134,8 +134,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             var array = new byte[arrayLength][];
             for (var i = 0; i < arrayLength; i++)
             {
-                var bs = DeserializeBytes();
-                array[i] = bs;
+                array[i] = DeserializeBytes();
             }
 
             return array;
@@ -158,8 +157,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
             var array = new string[arrayLength];
             for (var i = 0; i < arrayLength; i++)
             {
-                var bs = DeserializeString();
-                array[i] = bs;
+                array[i] = DeserializeString();
             }
 
             return array;

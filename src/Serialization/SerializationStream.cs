@@ -103,8 +103,7 @@ namespace ObteDor.LanveVel.Contracts.Serialization
         public SerializationStream SerializeUInt256Array(UInt256[] array)
         {
             array = array ?? new UInt256[0];
-            var bytes = array.Select(a => (byte[]) a).ToArray();
-            SerializeBytesArray(bytes);
+            SerializeBytesArray(array.Select(a => (byte[]) a).ToArray());
             return this;
         }
 

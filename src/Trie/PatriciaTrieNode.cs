@@ -56,7 +56,7 @@ namespace ObteDor.LanveVel.Contracts.Trie
             // field it reads must be assigned before this line. Because child hashes are part of
             // those bytes, a node's hash covers its whole subtree, and any change below gives new
             // hashes up to the root.
-            Hash = (UInt256)new Hash(Serialize());
+            Hash = new Hash(Serialize());
         }
 
         public void SetDatabase(ITrieNodeDatabase<TValue> nodeDb)
@@ -182,10 +182,8 @@ namespace ObteDor.LanveVel.Contracts.Trie
         }
         public PatriciaTrieNode<TValue> Remove(string key)
         {
-            var node = Remove(key, 0);
             // Null when the key has no value in the trie.
-            if (node == null) return null;
-            return node;
+            return Remove(key, 0);
         }
 
         public static PatriciaTrieNode<TValue> Deserialize(byte[] bytes, ITrieNodeDatabase<TValue> db = null)
