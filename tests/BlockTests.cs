@@ -45,7 +45,7 @@ namespace ObteDor.LanveVel.Contracts.Tests
             var head = Samples.Block.Head;
             var hash = head.Hash;
 
-            head.Signature = new Signature(Samples.Bytes(64, 9));
+            head.Signature = new Signature(Samples.Bytes(SignatureDef.DefLength, 9));
 
             Assert.NotEqual(hash, head.Hash);
             Assert.Equal(head.RestorationHash, head.Hash);

@@ -13,9 +13,9 @@ namespace ObteDor.LanveVel.Contracts.Tests
     {
         public static byte[] Bytes(int length, byte value) => Enumerable.Repeat(value, length).ToArray();
 
-        public static Address Initiator => new Address(Bytes(20, 1));
+        public static Address Initiator => new Address(Bytes(AddressDef.DefLength, 1));
 
-        public static Signature Signature => new Signature(Bytes(64, 2));
+        public static Signature Signature => new Signature(Bytes(SignatureDef.DefLength, 2));
 
         public static UnlockScripts Unlock => new UnlockScripts(new[] { new ScriptToken("sig"), new ScriptToken("key") });
 

@@ -28,7 +28,7 @@ namespace ObteDor.LanveVel.Contracts.Tests
                 var hash = tx.Hash;
                 var lockHash = tx.GetLockHash();
 
-                tx.Signature = new Signature(Samples.Bytes(64, 9));
+                tx.Signature = new Signature(Samples.Bytes(SignatureDef.DefLength, 9));
                 var signedHash = tx.Hash;
                 tx.UnlockScripts = new UnlockScripts(new[] { new ScriptToken("other") });
 

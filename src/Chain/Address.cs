@@ -26,8 +26,8 @@ namespace ObteDor.LanveVel.Contracts.Chain
         {
             get
             {
-                // Twenty zero bytes, built as a new instance on every access.
-                return new Address(new byte[20]);
+                // Zero bytes, built as a new instance on every access.
+                return new Address(new byte[AddressDef.DefLength]);
             }
         }
     }

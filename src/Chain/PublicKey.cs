@@ -14,10 +14,9 @@ namespace ObteDor.LanveVel.Contracts.Chain
         }
 
         /// <summary>
-        /// A new blank key of 33 bytes on each access. The literal must stay equal to
-        /// PublicKeyDef.DefLength.
+        /// A new blank key on each access.
         /// </summary>
-        public static PublicKey Empty => new PublicKey(new byte[33]);
+        public static PublicKey Empty => new PublicKey(new byte[PublicKeyDef.DefLength]);
     }
 
     public class PublicKeyDef : ByteArrayDef

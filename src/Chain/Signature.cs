@@ -14,10 +14,9 @@ namespace ObteDor.LanveVel.Contracts.Chain
         }
 
         /// <summary>
-        /// A new blank signature of 64 bytes on each access. The literal must stay equal to
-        /// SignatureDef.DefLength.
+        /// A new blank signature on each access.
         /// </summary>
-        public static Signature Empty => new Signature(new byte[64]);
+        public static Signature Empty => new Signature(new byte[SignatureDef.DefLength]);
     }
 
     public class SignatureDef : ByteArrayDef
