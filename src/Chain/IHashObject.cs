@@ -1,5 +1,3 @@
-using ObteDor.LanveVel.Contracts.Chain;
-
 namespace ObteDor.LanveVel.Contracts.Chain
 {
     /// <summary>

@@ -1,7 +1,5 @@
 namespace ObteDor.LanveVel.Contracts.Trie
 {
-using System;
-
     public struct SplitResult
     {
         public SplitResult(StringPartition head, StringPartition rest)
